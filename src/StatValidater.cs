@@ -744,3 +744,80 @@ public class StatValidater
     }
 
 }
+
+
+/// <summary>
+/// Keeps one stat's base and folds factor values into Result the way StatFactor folds its operands:
+/// Add adds, Subtract multiplies and Divide divides.
+/// </summary>
+public class StatCalculator<T>
+{
+    public T Base;
+
+    public T Result;
+
+    readonly Func<T, T, T> add;
+
+    readonly Func<T, T, T> multiply;
+
+    readonly Func<T, T, T> divide;
+
+    protected StatCalculator(Func<T, T, T> add, Func<T, T, T> multiply, Func<T, T, T> divide)
+    {
+        this.add = add;
+        this.multiply = multiply;
+        this.divide = divide;
+    }
+
+    public void SetBase(T value)
+    {
+        Base = value;
+        Result = value;
+    }
+
+    public void Add(CalculationType calType, T value)
+    {
+        if (calType == CalculationType.AddCalculation)
+        {
+            Result = add(Result, value);
+        }
+        else if (calType == CalculationType.SubtractCalculation)
+        {
+            Result = multiply(Result, value);
+        }
+        else if (calType == CalculationType.DivideCalculation)
+        {
+            Result = divide(Result, value);
+        }
+        else
+        {
+            throw new Exception("NotDefinedCalculationException : " + calType);
+        }
+    }
+}
+
+public class IntCalculator : StatCalculator<int>
+{
+    public IntCalculator() : base((a, b) => a + b, (a, b) => a * b, (a, b) => a / b) { }
+}
+
+public class UlongCalculator : StatCalculator<ulong>
+{
+    public UlongCalculator() : base((a, b) => a + b, (a, b) => a * b, (a, b) => a / b) { }
+}
+
+public class FloatCalculator : StatCalculator<float>
+{
+    public FloatCalculator() : base((a, b) => a + b, (a, b) => a * b, (a, b) => a / b) { }
+}
+
+public class BigIntegerCalculator : StatCalculator<BigInteger>
+{
+    public BigIntegerCalculator() : base((a, b) => a + b, (a, b) => a * b, (a, b) => a / b) { }
+
+    // The change that the factors made to the base.
+    public BigInteger Increment
+    {
+        get { return Result - Base; }
+    }
+}

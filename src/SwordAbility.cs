@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One panel row; item_name and item_info receive localized text by ref.
+/// One panel row; item_name and item_info receive localized text.
 /// </summary>
 public class SwordAbility : MonoBehaviour
 {

@@ -136,12 +136,12 @@ public class SwordAbilityManager : MonoBehaviour
         for (int n = 0; n < total_sa.Length; n++) {
             total_sa[n].txt_lv.text = "Lv " + stat_lv[n];
 
-            // Fills item_name and item_info by ref from slot n's localized entry; the info lines
+            // Fills item_name and item_info from slot n's localized entry; the info lines
             // below rely on item_info being set here.
-            gm.Language_Changer(gm.ep.ld_sword_ability_name, n, ref total_sa[n].item_name);
+            gm.Language_Changer(gm.ep.ld_sword_ability_name, n, out total_sa[n].item_name);
             total_sa[n].txt_name.text = total_sa[n].item_name;
 
-            gm.Language_Changer(gm.ep.ld_sword_ability_info, n, ref total_sa[n].item_info);
+            gm.Language_Changer(gm.ep.ld_sword_ability_info, n, out total_sa[n].item_info);
         }
 
         total_sa[0].img_icon.sprite = Resources.Load<Sprite>("Icon/sword_stat_atk_mult");
