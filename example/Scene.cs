@@ -32,8 +32,8 @@ public class Scene
 	{
 		gm = Add<GameManager>("GameManager");
 		gm.audio_eff = gm.gameObject.AddComponent<AudioSource>();
-		gm.nc.txt_nc_result = Node("nc_result").AddComponent<Text>();
-		gm.info.info_swordsmanship_lv = Node("info_swordsmanship_lv").AddComponent<Text>();
+		gm.nc.txt_nc_result = new GameObject("nc_result").AddComponent<Text>();
+		gm.info.info_swordsmanship_lv = new GameObject("info_swordsmanship_lv").AddComponent<Text>();
 		gm.jobkind_str.item = Many<JobItem>(4);
 		gm.melee_helper_mgr.helper = Many<Helper>(3);
 		gm.range_helper_mgr.helper = Many<Helper>(3);
@@ -43,7 +43,7 @@ public class Scene
 		gm.arti_slavepower.savename = "arti_slavepower";
 		gm.arti_rpmult.savename = "arti_rpmult";
 
-		GameObject dialog = Node("buy_message");
+		GameObject dialog = new GameObject("buy_message");
 		gm.mm.obj_buy_message = dialog;
 		gm.mm.img_icon = Child(dialog, "icon").AddComponent<Image>();
 		gm.mm.img_currency = Child(dialog, "currency").AddComponent<Image>();
@@ -55,7 +55,7 @@ public class Scene
 		esm = Add<EpicSwordManager>("EpicSwordManager");
 
 		Stat_Swordsmanship sword = Row<Stat_Swordsmanship>("swordsmanship", null, null);
-		sword.obj_buy_max = Node("buy_max");
+		sword.obj_buy_max = new GameObject("buy_max");
 		Stat_TapSoul tap = Row<Stat_TapSoul>("tap_soul", "Tap Soul", "Soul a tap");
 		gm.st_soul_atk_mult = Row<Stat_SoulAtkMult>("soul_atk_mult", "Soul Attack", "Soul attack damage");
 		Stat_DropSoul_6 drop_6 = Row<Stat_DropSoul_6>("drop_soul_6", "Drop Soul 6", "Soul dropped");
@@ -98,17 +98,12 @@ public class Scene
 	// An inactive object with the component, woken with the others once the scene is set.
 	T Add<T>(string name) where T : MonoBehaviour, new()
 	{
-		GameObject obj = Node(name);
+		GameObject obj = new GameObject(name);
 		obj.SetActive(false);
 		objects.Add(obj);
 		T part = obj.AddComponent<T>();
 		parts[typeof(T).Name] = part;
 		return part;
-	}
-
-	static GameObject Node(string name)
-	{
-		return new GameObject(name);
 	}
 
 	static GameObject Child(GameObject parent, string name)
