@@ -224,7 +224,10 @@ public class Scene
 		if (target is Array array)
 			array.SetValue(Convert(value, array.GetType().GetElementType()), int.Parse(last));
 		else
-			Field(target, last).SetValue(target, Convert(value, Field(target, last).FieldType));
+		{
+			FieldInfo field = Field(target, last);
+			field.SetValue(target, Convert(value, field.FieldType));
+		}
 	}
 
 	static FieldInfo Field(object target, string name)
@@ -320,7 +323,7 @@ public class Scene
 		foreach (SwordAbility ability in sam.total_sa)
 		{
 			screen.AppendLine(string.Format("  {0} {1}: {2} [{3}]", ability.txt_lv.text, ability.txt_name.text,
-				ability.txt_info[0].text, ability.img_icon.sprite == null ? "" : ability.img_icon.sprite.name));
+				ability.txt_info[0].text, ability.img_icon.sprite.name));
 		}
 		screen.AppendLine("info panel: highest swordsmanship Lv " + gm.info.info_swordsmanship_lv.text);
 		screen.AppendLine(string.Format("soul {0}  rp {1}  ruby {2}", gm.soul, gm.rm.rp, gm.ruby));
