@@ -280,6 +280,8 @@ public class Scene
 			else
 				numerics.Add(new NumericOperation().Set(words[++i], Enum.Parse<CalculationType>(words[i - 1])));
 		}
+		// A factor with the same origin, stat and id replaces the one held.
+		Factors(origin).RemoveAll(factor => factor.GetStatType() == stat && factor.GetUniqueId() == id);
 		Factors(origin).Add(new StatFactor(id, stat, origin, numerics[0].GetCalType(), numerics.ToArray()));
 		if (id.Length == 0)
 			StatValidater.Instance.OnChangeOrigin(origin);
