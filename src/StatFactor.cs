@@ -148,7 +148,7 @@ public class StatFactor
             }
             else if (calType == CalculationType.SubtractCalculation)
             {
-                result *= nextNumOperator.Get<int>();
+                result -= nextNumOperator.Get<int>();
             }
             else if (calType == CalculationType.DivideCalculation)
             {
@@ -189,7 +189,7 @@ public class StatFactor
             }
             else if (calType == CalculationType.SubtractCalculation)
             {
-                result *= nextNumOperator.Get<float>();
+                result -= nextNumOperator.Get<float>();
             }
             else if (calType == CalculationType.DivideCalculation)
             {
@@ -230,7 +230,7 @@ public class StatFactor
             }
             else if (calType == CalculationType.SubtractCalculation)
             {
-                result *= nextNumOperator.Get<ulong>();
+                result -= nextNumOperator.Get<ulong>();
             }
             else if (calType == CalculationType.DivideCalculation)
             {
@@ -271,7 +271,7 @@ public class StatFactor
             }
             else if (calType == CalculationType.SubtractCalculation)
             {
-                result *= nextNumOperator.Get<BigInteger>();
+                result -= nextNumOperator.Get<BigInteger>();
             }
             else if (calType == CalculationType.DivideCalculation)
             {

@@ -748,7 +748,7 @@ public class StatValidater
 
 /// <summary>
 /// Keeps one stat's base and folds factor values into Result the way StatFactor folds its operands:
-/// Add adds, Subtract multiplies and Divide divides.
+/// Add adds, Subtract subtracts and Divide divides.
 /// </summary>
 public class StatCalculator<T>
 {
@@ -758,14 +758,14 @@ public class StatCalculator<T>
 
     readonly Func<T, T, T> add;
 
-    readonly Func<T, T, T> multiply;
+    readonly Func<T, T, T> subtract;
 
     readonly Func<T, T, T> divide;
 
-    protected StatCalculator(Func<T, T, T> add, Func<T, T, T> multiply, Func<T, T, T> divide)
+    protected StatCalculator(Func<T, T, T> add, Func<T, T, T> subtract, Func<T, T, T> divide)
     {
         this.add = add;
-        this.multiply = multiply;
+        this.subtract = subtract;
         this.divide = divide;
     }
 
@@ -783,7 +783,7 @@ public class StatCalculator<T>
         }
         else if (calType == CalculationType.SubtractCalculation)
         {
-            Result = multiply(Result, value);
+            Result = subtract(Result, value);
         }
         else if (calType == CalculationType.DivideCalculation)
         {
@@ -798,22 +798,22 @@ public class StatCalculator<T>
 
 public class IntCalculator : StatCalculator<int>
 {
-    public IntCalculator() : base((a, b) => a + b, (a, b) => a * b, (a, b) => a / b) { }
+    public IntCalculator() : base((a, b) => a + b, (a, b) => a - b, (a, b) => a / b) { }
 }
 
 public class UlongCalculator : StatCalculator<ulong>
 {
-    public UlongCalculator() : base((a, b) => a + b, (a, b) => a * b, (a, b) => a / b) { }
+    public UlongCalculator() : base((a, b) => a + b, (a, b) => a - b, (a, b) => a / b) { }
 }
 
 public class FloatCalculator : StatCalculator<float>
 {
-    public FloatCalculator() : base((a, b) => a + b, (a, b) => a * b, (a, b) => a / b) { }
+    public FloatCalculator() : base((a, b) => a + b, (a, b) => a - b, (a, b) => a / b) { }
 }
 
 public class BigIntegerCalculator : StatCalculator<BigInteger>
 {
-    public BigIntegerCalculator() : base((a, b) => a + b, (a, b) => a * b, (a, b) => a / b) { }
+    public BigIntegerCalculator() : base((a, b) => a + b, (a, b) => a - b, (a, b) => a / b) { }
 
     // The change that the factors made to the base.
     public BigInteger Increment

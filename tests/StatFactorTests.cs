@@ -17,14 +17,13 @@ public class StatFactorTests
 	[Fact]
 	public void Folds_left_to_right_in_each_number_type()
 	{
-		// Subtract multiplies in this fold.
 		StatFactor factor = Chain(Op("10", CalculationType.DivideCalculation), Op("5", CalculationType.AddCalculation),
-			Op("3", CalculationType.SubtractCalculation), Op("4", CalculationType.DivideCalculation));
+			Op("3", CalculationType.SubtractCalculation), Op("8", CalculationType.DivideCalculation));
 
-		Assert.Equal(11, factor.GetValue<int>());
-		Assert.Equal(11.25f, factor.GetValue<float>());
-		Assert.Equal(11UL, factor.GetValue<ulong>());
-		Assert.Equal(new BigInteger(11), factor.GetValue<BigInteger>());
+		Assert.Equal(1, factor.GetValue<int>());
+		Assert.Equal(1.5f, factor.GetValue<float>());
+		Assert.Equal(1UL, factor.GetValue<ulong>());
+		Assert.Equal(new BigInteger(1), factor.GetValue<BigInteger>());
 
 		StatFactor big = Chain(Op("1000000000000000000000", CalculationType.AddCalculation), Op("7", CalculationType.AddCalculation));
 		Assert.Equal(new BigInteger("1000000000000000000007"), big.GetValue<BigInteger>());

@@ -80,8 +80,7 @@ public class StatValidaterTests
 		scene.esm.passive_factors.Add(Factor("", StatType.Field_Mob_Skip_V2, OriginSystemType.EpicSword_Passive, CalculationType.AddCalculation, "2.5"));
 		validater.OnChangeOrigin(OriginSystemType.EpicSword_Passive);
 
-		// Subtract multiplies, as in StatFactor's fold.
-		Assert.Equal(30, validater.GetValidatedResult(StatType.Field_Dash_Atk, 10));
+		Assert.Equal(7, validater.GetValidatedResult(StatType.Field_Dash_Atk, 10));
 		Assert.Equal(5.5f, validater.GetValidatedResult(StatType.Field_Mob_Skip_V2, 3f));
 		// No stat is a ulong, so a ulong comes back as it went in.
 		Assert.Equal(7UL, validater.GetValidatedResult(StatType.Field_Crit_Dmg, 7UL));
@@ -98,6 +97,6 @@ public class StatValidaterTests
 		scene.esm.equip_factors.Add(Factor("", StatType.Field_Atk, OriginSystemType.EpicSword_EquipSword, CalculationType.SubtractCalculation, "3"));
 		validater.OnChangeOrigin(OriginSystemType.EpicSword_EquipSword);
 
-		Assert.Equal(new BigInteger(100), validater.GetValidatedIncrement(StatType.Field_Atk, new BigInteger(50)));
+		Assert.Equal(new BigInteger(-3), validater.GetValidatedIncrement(StatType.Field_Atk, new BigInteger(50)));
 	}
 }
