@@ -29,7 +29,7 @@ public class StatFactor
 
     private float floatAnswer;
 
-    private ulong ulongAsnwer;
+    private ulong ulongAnswer;
 
     private BigInteger bigIntAnswer = 0;
 
@@ -210,7 +210,7 @@ public class StatFactor
     }
 
 
-    public void CaluclateAsUlong()
+    public void CalculateAsUlong()
     {
         // Every operand must parse as a non-negative ulong; "-1" makes ulong.Parse throw.
         ulong result = this.numOperationList[0].Get<ulong>();
@@ -244,7 +244,7 @@ public class StatFactor
         }
 
 
-        this.ulongAsnwer = result;
+        this.ulongAnswer = result;
 
         this.IsDone_Ulong = true;
 
@@ -253,7 +253,7 @@ public class StatFactor
     /// <summary>
     /// BigInteger로 값을 출력합니다.
     /// </summary>
-    public void CaluclateAsBigInt()
+    public void CalculateAsBigInt()
     {
         BigInteger result = this.numOperationList[0].Get<BigInteger>();
 
@@ -323,17 +323,17 @@ public class StatFactor
         {
             if (!IsDone_Ulong)
             {
-                CaluclateAsUlong();
+                CalculateAsUlong();
             }
 
-            return (T)(object)ulongAsnwer;
+            return (T)(object)ulongAnswer;
         }
 
         if (typeof(T) == typeof(BigInteger))
         {
             if (!IsDone_BigInt)
             {
-                CaluclateAsBigInt();
+                CalculateAsBigInt();
             }
 
             return (T)(object)bigIntAnswer;
@@ -405,25 +405,19 @@ public struct NumericOperation
 
         if (typeof(T) == typeof(int))
         {
-            var asInt = int.Parse(this.value);
-
-            return (T)(object)asInt;
+            return (T)(object)int.Parse(this.value);
         }
 
         if (typeof(T) == typeof(float))
         {
             // float.Parse uses the current culture, so the decimal separator in value must match
             // it.
-            var asInt = float.Parse(this.value);
-
-            return (T)(object)asInt;
+            return (T)(object)float.Parse(this.value);
         }
 
         if (typeof(T) == typeof(ulong))
         {
-            var asInt = ulong.Parse(this.value);
-
-            return (T)(object)asInt;
+            return (T)(object)ulong.Parse(this.value);
         }
 
         if (typeof(T) == typeof(BigInteger))
@@ -433,17 +427,11 @@ public struct NumericOperation
             // text uses the BigInteger string constructor.
             if (value.Length > 2)
             {
-                var bigInt = new BigInteger(value);
-
-                return (T)(object)bigInt;
+                return (T)(object)new BigInteger(value);
             }
             else
             {
-                var num = int.Parse(value);
-
-                var bigInt = new BigInteger(num);
-
-                return (T)(object)bigInt;
+                return (T)(object)new BigInteger(int.Parse(value));
             }
 
 
