@@ -38,9 +38,9 @@ public class Stat_DropSoul_9 : StatManager
 	{
 		menu.txt_head = obj_ui.transform.GetChild(1).GetComponent<Text>();
 		menu.txt_info = obj_ui.transform.GetChild(2).GetComponent<Text>();
-		menu.txt_cost = obj_ui.transform.GetChild(3).transform.GetChild(1).GetComponent<Text>();
+		menu.txt_cost = obj_ui.transform.GetChild(3).GetChild(1).GetComponent<Text>();
 		obj_locker = obj_ui.transform.GetChild(4).gameObject;
-		txt_locker = obj_ui.transform.GetChild(4).transform.GetChild(0).GetComponent<Text>();
+		txt_locker = obj_ui.transform.GetChild(4).GetChild(0).GetComponent<Text>();
 	}
 	public override void Refresh()
 	{

@@ -25,7 +25,6 @@ public class Stat_SoulAtkMult : StatManager
 	}
 	public override void Refresh()
 	{
-		repeat_count = new BigInteger("0");
 		repeat_count = lv;
 
 		if(gm.bhm.store.badge[2].badge_lv > 0)
@@ -37,7 +36,7 @@ public class Stat_SoulAtkMult : StatManager
 
 		// global_skill / 100 is integer division, so 150 gives a factor of 2 and anything below
 		// 100 gives 1.
-		if (gm.range_helper_mgr.helper[2].grade > 0) repeat_count *= (BigInteger)(1 + (gm.range_helper_mgr.helper[2].global_skill / 100));
+		if (gm.range_helper_mgr.helper[2].grade > 0) repeat_count *= 1 + (gm.range_helper_mgr.helper[2].global_skill / 100);
 		if (active_counter)
 		{
 			gm.Count_SoulAtk();
@@ -68,7 +67,7 @@ public class Stat_SoulAtkMult : StatManager
 		}
 		menu.txt_head.text = "Lv " + lv + " " + item_name;
 		// The displayed bonus is 10 times repeat_count, formatted through txt_nc_result.
-		gm.nc.Changer(null, (BigInteger)increase_amount * repeat_count, gm.nc.txt_nc_result);
+		gm.nc.Changer(null, increase_amount * repeat_count, gm.nc.txt_nc_result);
 		menu.txt_info.text = string.Format(item_info + " +{0}%", gm.nc.txt_nc_result.text);
 
 		if (lv >= max_lv)
