@@ -80,18 +80,18 @@ public class StatManager : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Adds one cost per level, rising by increaseCost every increacePoint levels. With base 100,
+	/// Adds one cost per level, rising by increaseCost every increasePoint levels. With base 100,
 	/// increase 10, lv 3 and point 2, this gives 100 + 100 + 110 = 310. The value stays 0 when lv
-	/// is 0 or less. increacePoint must be nonzero when lv is above 0.
+	/// is 0 or less. increasePoint must be nonzero when lv is above 0.
 	/// </summary>
-	public void CountTotalCost(int baseCost, int increaseCost, int lv, int increacePoint)
+	public void CountTotalCost(int baseCost, int increaseCost, int lv, int increasePoint)
 	{
 		totalCost = 0;
 		if (lv > 0)
 		{
 			for (int i = 1; i <= lv; i++)
 			{
-				totalCost += baseCost + increaseCost * ((i - 1) / increacePoint);
+				totalCost += baseCost + increaseCost * ((i - 1) / increasePoint);
 			}
 		}
 	}
