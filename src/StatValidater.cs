@@ -241,9 +241,9 @@ public class StatValidater
             Debug.Log(" -------- In : " + inputValue + " -------");
             Debug.Log(" -------- Out: " + statCalculatorBigInt.Result + " -------");
 
-                // The same zero rule applies: a stored Result of zero counts as no result and
-                // yields a zero increment.
-                if (statCalculatorBigInt.Result == 0)
+            // The same zero rule applies: a stored Result of zero counts as no result and
+            // yields a zero increment.
+            if (statCalculatorBigInt.Result == 0)
             {
                 // 계산된 result가 없으므로
                 return new BigInteger(0);
